@@ -40,6 +40,20 @@ namespace TalbeLor
             No
         }
 
+        /// <summary>
+        /// The colour schemes the control can paint; WhiteSmoke with a DeepSkyBlue focus is the
+        /// only one it has.
+        /// </summary>
+        public enum ColorScheme
+        {
+            WhiteSmokeDeepSkyBlue
+        }
+
+        [Category("Velrolio Properties")]
+        [Browsable(true)]
+        [Description("Colour scheme")]
+        public ColorScheme ControlColorScheme { get; set; }
+
 
         /// <summary>
         /// Defaults to Yes, the enum's first value, so the label shows until this is set.
@@ -51,7 +65,7 @@ namespace TalbeLor
         [EditorBrowsable(EditorBrowsableState.Always)]
         [Browsable(true)]
         [Description("Show label")]
-        public YesNoAnswer ShowLabel
+        public YesNoAnswer ShowUnit
         {
             get { return _showLabel; }
             set
@@ -80,7 +94,7 @@ namespace TalbeLor
         [Category("Velrolio Properties")]
         [Browsable(true)]
         [Description("Label text")]
-        public string LabelText
+        public string Unit
         {
             get
             {

@@ -5,7 +5,7 @@ using System.Linq;
 
 using LensDriverController.Dto;
 
-using LensDriver;
+using static LensDriverController.Logic.LensDriver;
 
 
 namespace LensDriverController.Logic
@@ -627,7 +627,7 @@ namespace LensDriverController.Logic
             bool status = this._unsupportedFirmwareTypes.Where
                                 (
                                          iterator => iterator.TypeDescriptor == this.ActiveFirmwareTypeDescriptor &&
-                                         iterator.FirmwareVersion.IsEqual(this.ActiveFirmwareVersion, includeMajorVersion: true, includeMinorVersion: true)
+                                         iterator.FirmwareVersion.IsEqual(this.ActiveFirmwareVersion, ignoreBuild: true, ignoreRevision: true)
                                 ).Any();
 
             return status;
@@ -858,7 +858,7 @@ namespace LensDriverController.Logic
             // unsupported.
             if (!_compatiblityMode)
             {
-                bool versionEquals = this.ActiveFirmwareVersion.IsEqual(bestSuitedFirmwareType.FirmwareVersion, includeMajorVersion: true, includeMinorVersion: true);
+                bool versionEquals = this.ActiveFirmwareVersion.IsEqual(bestSuitedFirmwareType.FirmwareVersion, ignoreBuild: true, ignoreRevision: true);
 
                 if (!versionEquals)
                 {
