@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using uEye.Defines;
 using uEye.Types;
@@ -16,6 +18,52 @@ namespace LensDriverController.Forms
 {
     public partial class LensDriverForm : Form
     {
+        #region Fields
+
+        private LensDriver _lensDriver;
+
+        /// <summary>
+        /// Password that unlocks the maximum output current field
+        /// </summary>
+        private const string _password = "expert";
+
+        // Each value has a working field, the value last sent, and a ...State twin, the value of
+        // the session: SaveSession stores the twins and each link-up sends them again.
+        private LensDriver.OperationModes _operationMode;
+        private int _focalPower, _focalPowerState;
+        private int _current, _currentState;
+        private int _desiredPosition, _desiredPositionState;
+        private int _frequency, _frequencyState;
+        private int _lowerSignalLevel, _lowerSignalLevelState;
+        private int _upperSignalLevel, _upperSignalLevelState;
+        private int _maxFrequency;
+        private bool _sensorControl, _sensorControlState;
+
+        #endregion
+
+        #region Constructor
+
+        public LensDriverForm()
+        {
+            InitializeComponent();
+            LoadSettings();
+
+            _lensDriver = LensDriver.getInstance(LensDriverSettings.Default.lensDriverHardwareID);
+            _lensDriver.Message += new LensDriverMessageEventHandler(LensDriverMessage);  // Hook handler to lensDriver message events
+            // The driver is shared and outlives the form, so the handler goes with the form.
+            Disposed += (o, e) => _lensDriver.Message -= new LensDriverMessageEventHandler(LensDriverMessage);
+
+            // No link is up yet: this shows the status line and hides the tabs until one is.
+            UpdateGUI(true);
+        }
+
+        private void LensDriverForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            SaveSession();
+        }
+
+        #endregion
+
         #region Form Actions
 
         private void optionsToolStripMenuItem_Click(object sender, EventArgs e)
@@ -749,6 +797,316 @@ namespace LensDriverController.Forms
                 MessageBox.Show("Please enter valid value.");
                 UpdateGUI(false);
             }
+        }
+
+        #endregion
+
+        #region Lens driver message handling
+
+        // Handles message from lens driver; the driver raises them on the UI thread
+        private void LensDriverMessage(object o, LensDriverMessageEventArgs e)
+        {
+            switch (e.MessageType)
+            {
+                case LensDriver.EventType.Initialization:
+                    // The link came up or dropped: the tabs show or hide, and a new link gets the
+                    // session back.
+                    UpdateGUI(true);
+                    if (_lensDriver.linkEstablished) RestoreSession();
+                    break;
+
+                case LensDriver.EventType.Analog:
+                    analogInputLabel.Text = "Analog Input: " + _lensDriver.analog;
+                    break;
+
+                case LensDriver.EventType.TemperatureUpdate:
+                    UpdateStatus();
+                    break;
+
+                case LensDriver.EventType.OperationModeUpdate:
+                    UpdateGUI(true);
+                    break;
+
+                case LensDriver.EventType.PositionUpdate:
+                    // In position mode the driver raises this on every poll of the actual position.
+                    // While the desired position box has the focus it is rewritten only when the
+                    // desired position changed, so what is being typed there stays.
+                    if (desiredLensPositionTextBox.Focused && desiredLensPositionTrackBar.Value == ClampTo(desiredLensPositionTrackBar, _lensDriver.desiredPosition))
+                        actualPositionLabel.Text = "Actual position: " + _lensDriver.actualPosition;
+                    else
+                        UpdateValues();
+                    break;
+
+                case LensDriver.EventType.FocalPowerUpdate:
+                case LensDriver.EventType.CurrentUpdate:
+                case LensDriver.EventType.FrequencyUpdate:
+                case LensDriver.EventType.SignalLevelUpdate:
+                    // Sensor control sends a value on every analog reading: the steps of the
+                    // buttons go on from the value it set. Only the value fields are rewritten, so
+                    // typing on the calibration tab is not undone meanwhile.
+                    if (_lensDriver.GetSensorControlStatus())
+                    {
+                        _focalPower = _lensDriver.focalPower;
+                        _current = _lensDriver.current;
+                    }
+                    UpdateValues();
+                    break;
+
+                case LensDriver.EventType.SensorControlUpdate:
+                    // The driver also turns sensor control off by itself when the mode changes
+                    _sensorControl = _lensDriver.GetSensorControlStatus();
+                    UpdateGUI(false);
+                    break;
+
+                default:
+                    UpdateGUI(false);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Sends the session again after a link-up: the temperature limits, the mode if the
+        /// firmware and lens offer it, the mode's value and sensor control
+        /// </summary>
+        private void RestoreSession()
+        {
+            _lensDriver.SendSetTemperatureLimitsCommand(LensDriverSettings.Default.minOperationTemperature, LensDriverSettings.Default.maxOperationTemperature);
+
+            if (_operationMode != LensDriver.OperationModes.Undefined && _lensDriver.firmwareManager.IsOperationModeSupportedByFirmwareAndLens(_operationMode))
+            {
+                _lensDriver.SendSetOperationModeCommand(_operationMode, false, true);
+
+                switch (_operationMode)
+                {
+                    case LensDriver.OperationModes.FocalPower:
+                        setFocalPower(_focalPowerState);
+                        break;
+                    case LensDriver.OperationModes.Current:
+                        setCurrent(_currentState);
+                        break;
+                    case LensDriver.OperationModes.PositionControlled:
+                        SetDesiredHall(_desiredPositionState);
+                        break;
+                    case LensDriver.OperationModes.Rectangular:
+                    case LensDriver.OperationModes.Sinusoidal:
+                    case LensDriver.OperationModes.Triangular:
+                        // Both levels are taken first: each setter may move the other level and
+                        // its state to keep lower <= upper.
+                        int lowerSignalLevel = _lowerSignalLevelState, upperSignalLevel = _upperSignalLevelState;
+                        setFrequency(_frequencyState);
+                        setLowerCurrentSwing(lowerSignalLevel);
+                        setUpperCurrentSwing(upperSignalLevel);
+                        break;
+                }
+            }
+
+            LoadSensorControlTable();
+            SetSensorControlChannelA(_sensorControlState, true);
+        }
+
+        #endregion
+
+        #region GUI update
+
+        /// <summary>
+        /// Shows the driver's state. false rewrites the status line, every field and slider and
+        /// the sensor control check; true first rebuilds what depends on the firmware and the
+        /// mode: the mode list, the group shown, the calibration fields enabled, the menu items.
+        /// </summary>
+        private void UpdateGUI(bool rebuild)
+        {
+            bool linked = _lensDriver.linkEstablished;
+            FirmwareManager firmware = _lensDriver.firmwareManager;
+
+            if (rebuild)
+            {
+                // Only the modes the firmware and lens allow are offered
+                string[] modes = !linked ? new string[0] : Enum.GetValues(typeof(LensDriver.OperationModes)).Cast<LensDriver.OperationModes>()
+                    .Where(mode => mode != LensDriver.OperationModes.Undefined && firmware.IsOperationModeSupportedByFirmwareAndLens(mode))
+                    .Select(ModeText).ToArray();
+                if (!modes.SequenceEqual(modeSelectionComboBox.Items.Cast<string>()))
+                {
+                    modeSelectionComboBox.Items.Clear();
+                    modeSelectionComboBox.Items.AddRange(modes);
+                }
+                modeSelectionComboBox.SelectedIndex = modeSelectionComboBox.Items.IndexOf(ModeText(_lensDriver.operationMode));
+
+                // Only the active mode's group shows; analog mode has none
+                LensDriver.OperationModes active = _lensDriver.operationMode;
+                focalPowerGroupBox.Visible = active == LensDriver.OperationModes.FocalPower;
+                currentGroupBox.Visible = active == LensDriver.OperationModes.Current;
+                positionGroupBox.Visible = active == LensDriver.OperationModes.PositionControlled;
+                signalGroupBox.Visible = active == LensDriver.OperationModes.Rectangular || active == LensDriver.OperationModes.Sinusoidal || active == LensDriver.OperationModes.Triangular;
+
+                bool driftGain = firmware.IsFeatureSupported(LensDriver.Features.LegacyDriftCompensation);
+                settingsDriftGainVelrolioTextBox.Enabled = driftGain;
+                resetDriftGainButton.Enabled = driftGain;
+                bool secondOrder = firmware.IsFeatureSupported(LensDriver.Features.DoubleExponentialCompensation);
+                settingsFastGainAmplitudeVelrolioTextBox.Enabled = secondOrder;
+                settingsSlowGainAmplitudeVelrolioTextBox.Enabled = secondOrder;
+                settingsFastGainTimeConstantVelrolioTextBox.Enabled = secondOrder;
+                settingsSlowGainTimeConstantVelrolioTextBox.Enabled = secondOrder;
+
+                sensorControlToolStripMenuItem.Enabled = linked;
+                sensorControlConfigurationToolStripMenuItem.Enabled = linked;
+            }
+
+            // The controls act on a device only: while no link is up the tabs are hidden
+            mainTabControl.Visible = linked;
+            UpdateStatus();
+            UpdateValues();
+
+            settingsMaxCurrentVelrolioTextBox.Text = (firmware.FirmwareMaxCurrent / 100.0).ToString("0.00");
+            settingsLowerSoftwareLimitVelrolioTextBox.Text = firmware.DecodeCurrent(_lensDriver.currentLowerSoftwareLimit).ToString("0.00");
+            settingsUpperSoftwareLimitVelrolioTextBox.Text = firmware.DecodeCurrent(_lensDriver.currentUpperSoftwareLimit).ToString("0.00");
+            settingsDriftGainVelrolioTextBox.Text = firmware.DecodeDriftGain(_lensDriver.driftGain).ToString("0.00");
+            settingsFastGainAmplitudeVelrolioTextBox.Text = firmware.DecodeSODScaling(_lensDriver.SOD_fastGainAmplitude).ToString("0.00");
+            settingsSlowGainAmplitudeVelrolioTextBox.Text = firmware.DecodeSODScaling(_lensDriver.SOD_slowGainAmplitude).ToString("0.00");
+            settingsFastGainTimeConstantVelrolioTextBox.Text = firmware.DecodeSODScaling(_lensDriver.SOD_fastGainTimeConstant).ToString("0.00");
+            settingsSlowGainTimeConstantVelrolioTextBox.Text = firmware.DecodeSODScaling(_lensDriver.SOD_slowGainTimeConstant).ToString("0.00");
+
+            sensorControlToolStripMenuItem.Checked = _sensorControl;
+        }
+
+        /// <summary>
+        /// Rewrites the value fields and sliders of the modes. The slider ranges are set here too,
+        /// since the limits change with the mode, the temperature limits and the software limits.
+        /// </summary>
+        private void UpdateValues()
+        {
+            FirmwareManager firmware = _lensDriver.firmwareManager;
+
+            SetTrackBar(channelAFocalPowerTrackBar, _lensDriver.lowerFocalPowerLimit, _lensDriver.upperFocalPowerLimit, _lensDriver.focalPower);
+            focalPowerVelrolioTextBox.Text = firmware.EncodeDiopters(_lensDriver.focalPower).ToString("0.00");
+
+            SetTrackBar(channelACurrentTrackBar, _lensDriver.currentLowerSoftwareLimit, _lensDriver.currentUpperSoftwareLimit, _lensDriver.current);
+            currentVelrolioTextBox.Text = firmware.DecodeCurrent(_lensDriver.current).ToString("0.00");
+
+            SetTrackBar(desiredLensPositionTrackBar, _lensDriver.lowerPositionLimit, _lensDriver.upperPositionLimit, _lensDriver.desiredPosition);
+            desiredLensPositionTextBox.Text = _lensDriver.desiredPosition.ToString();
+            actualPositionLabel.Text = "Actual position: " + _lensDriver.actualPosition;
+
+            SetTrackBar(channelAFrequencyTrackBar, 250, _maxFrequency, _lensDriver.frequency);
+            frequencyVelrolioTextBox.Text = firmware.DecodeFrequency(_lensDriver.frequency).ToString("0.###");
+
+            SetTrackBar(channelALowerSignalLevelTrackBar, _lensDriver.currentLowerSoftwareLimit, _lensDriver.currentUpperSoftwareLimit, _lensDriver.lowerCurrentSwing);
+            lowerSignalLevelVelrolioTextBox.Text = firmware.DecodeCurrent(_lensDriver.lowerCurrentSwing).ToString("0.00");
+            SetTrackBar(channelAUpperSignalLevelTrackBar, _lensDriver.currentLowerSoftwareLimit, _lensDriver.currentUpperSoftwareLimit, _lensDriver.upperCurrentSwing);
+            upperSignalLevelVelrolioTextBox.Text = firmware.DecodeCurrent(_lensDriver.upperCurrentSwing).ToString("0.00");
+        }
+
+        /// <summary>
+        /// The status line: connection, firmware, temperature and hardware errors
+        /// </summary>
+        private void UpdateStatus()
+        {
+            if (!_lensDriver.linkEstablished)
+            {
+                statusLabel.Text = "Not connected: looking for \"" + _lensDriver.hardwareID + "\"";
+                return;
+            }
+
+            // GetFirmwareDescription needs the firmware definition that a link has matched, so it
+            // is asked only while linked.
+            FirmwareManager firmware = _lensDriver.firmwareManager;
+            statusLabel.Text = "Connected | Firmware " + firmware.GetFirmwareDescription() + " | " + _lensDriver.temperature.ToString("0.0") + " °C | " + firmware.GetHardwareErrorString();
+        }
+
+        // A TrackBar throws on a value outside its range, so the value is clamped into it
+        private static void SetTrackBar(TrackBar trackBar, int minimum, int maximum, int value)
+        {
+            trackBar.SetRange(minimum, Math.Max(minimum, maximum));
+            trackBar.LargeChange = Math.Max(1, (trackBar.Maximum - trackBar.Minimum) / 20);
+            trackBar.Value = ClampTo(trackBar, value);
+        }
+
+        private static int ClampTo(TrackBar trackBar, int value)
+        {
+            return Math.Min(Math.Max(value, trackBar.Minimum), trackBar.Maximum);
+        }
+
+        // The mode's item text: its name with spaces between the words, "Focal Power"
+        private static string ModeText(LensDriver.OperationModes mode)
+        {
+            return Regex.Replace(mode.ToString(), "(?<=[a-z])(?=[A-Z])", " ");
+        }
+
+        #endregion
+
+        #region Settings and session
+
+        private void LoadSettings()
+        {
+            LensDriverSettings settings = LensDriverSettings.Default;
+
+            // Settings of an earlier version are carried over once
+            if (settings.settingsUpgradeRequired)
+            {
+                settings.Upgrade();
+                settings.settingsUpgradeRequired = false;
+                settings.Save();
+            }
+
+            _maxFrequency = settings.maxFrequency;
+
+            if (_lensDriver != null)
+            {
+                // Called again after Options: the session is not read again, as that would throw
+                // away what was set since it was last saved; the slider ranges follow the new
+                // maximum frequency.
+                UpdateGUI(false);
+                return;
+            }
+
+            LensDriver.OperationModes operationMode;
+            _operationMode = Enum.TryParse(settings.operationMode, out operationMode) ? operationMode : LensDriver.OperationModes.Undefined;
+            _focalPower = _focalPowerState = settings.focalPower;
+            _current = _currentState = settings.current;
+            _desiredPosition = _desiredPositionState = settings.desiredPosition;
+            _frequency = _frequencyState = settings.frequency;
+            _lowerSignalLevel = _lowerSignalLevelState = settings.lowerCurrentSwing;
+            _upperSignalLevel = _upperSignalLevelState = settings.upperCurrentSwing;
+            // Sensor control goes on with the link, in RestoreSession
+            _sensorControlState = settings.sensorControl;
+        }
+
+        private void SaveSession()
+        {
+            LensDriverSettings settings = LensDriverSettings.Default;
+            settings.operationMode = _operationMode.ToString();
+            settings.focalPower = _focalPowerState;
+            settings.current = _currentState;
+            settings.desiredPosition = _desiredPositionState;
+            settings.frequency = _frequencyState;
+            settings.lowerCurrentSwing = _lowerSignalLevelState;
+            settings.upperCurrentSwing = _upperSignalLevelState;
+            settings.sensorControl = _sensorControlState;
+            settings.Save();
+        }
+
+        #endregion
+
+        #region Sensor Control Menu
+
+        // Gives the driver the calibration table of the current mode, from settings
+        private void LoadSensorControlTable()
+        {
+            if (_lensDriver.operationMode == LensDriver.OperationModes.FocalPower) _lensDriver.UpdateSensorControlConfiguration(LensDriverSettings.Default.focalPowerCalibrationList);
+            else if (_lensDriver.operationMode == LensDriver.OperationModes.Current) _lensDriver.UpdateSensorControlConfiguration(LensDriverSettings.Default.currentCalibrationList);
+        }
+
+        private void sensorControlToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            LoadSensorControlTable();
+            SetSensorControlChannelA(!sensorControlToolStripMenuItem.Checked, true);
+            // The driver turns it on only in focal power or current mode with a table
+            sensorControlToolStripMenuItem.Checked = _sensorControl;
+        }
+
+        private void sensorControlConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // Not modal: the dialog closes itself when the link drops
+            if (_lensDriver.linkEstablished) new SensorControlConfigurationForm().Show();
         }
 
         #endregion
