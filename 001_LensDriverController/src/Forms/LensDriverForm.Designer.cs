@@ -599,7 +599,7 @@ namespace LensDriverController.Forms
             // 
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(600, 330);
+            this.ClientSize = new Size(600, 370);
             // Docking goes from the last added: menu on top, status line and analog input at the
             // bottom, the tabs in what is left.
             this.Controls.Add(this.mainTabControl);

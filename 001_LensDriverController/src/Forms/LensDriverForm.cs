@@ -843,8 +843,12 @@ namespace LensDriverController.Forms
                 case LensDriver.EventType.SignalLevelUpdate:
                     // Sensor control sends a value on every analog reading: the steps of the
                     // buttons go on from the value it set. Only the value fields are rewritten, so
-                    // typing on the calibration tab is not undone meanwhile.
-                    if (_lensDriver.GetSensorControlStatus())
+                    // typing on the calibration tab is not undone meanwhile. (A mode switch sent
+                    // without update, as the shift+click zero sequence does, ends sensor control
+                    // without a message of its own: the check follows here.)
+                    _sensorControl = _lensDriver.GetSensorControlStatus();
+                    sensorControlToolStripMenuItem.Checked = _sensorControl;
+                    if (_sensorControl)
                     {
                         _focalPower = _lensDriver.focalPower;
                         _current = _lensDriver.current;
