@@ -59,6 +59,7 @@ namespace TalbeLor
             this.labelTextBox.ReadOnly = true;
             this.labelTextBox.Size = new System.Drawing.Size(60, 16);
             this.labelTextBox.TabIndex = 1;
+            this.labelTextBox.TabStop = false;
             this.labelTextBox.Text = "Test";
             // 
             // VelrolioTextBox

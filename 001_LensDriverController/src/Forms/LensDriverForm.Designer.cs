@@ -460,8 +460,9 @@ namespace LensDriverController.Forms
             // 
             // calibrationTabPage: calibration on the left, second-order drift compensation on the right
             // 
-            this.calibrationTabPage.Controls.Add(this.maxCurrentLabel);
-            this.calibrationTabPage.Controls.Add(this.settingsMaxCurrentVelrolioTextBox);
+            // The order added is the tab order. The maximum current field comes last: leaving it asks
+            // for the password, so it is not where the focus lands first.
+            this.calibrationTabPage.Controls.Add(this.DEBUG_buttonReadAllCalibration);
             this.calibrationTabPage.Controls.Add(this.lowerSoftwareLimitLabel);
             this.calibrationTabPage.Controls.Add(this.settingsLowerSoftwareLimitVelrolioTextBox);
             this.calibrationTabPage.Controls.Add(this.upperSoftwareLimitLabel);
@@ -477,7 +478,8 @@ namespace LensDriverController.Forms
             this.calibrationTabPage.Controls.Add(this.settingsFastGainTimeConstantVelrolioTextBox);
             this.calibrationTabPage.Controls.Add(this.slowGainTimeConstantLabel);
             this.calibrationTabPage.Controls.Add(this.settingsSlowGainTimeConstantVelrolioTextBox);
-            this.calibrationTabPage.Controls.Add(this.DEBUG_buttonReadAllCalibration);
+            this.calibrationTabPage.Controls.Add(this.maxCurrentLabel);
+            this.calibrationTabPage.Controls.Add(this.settingsMaxCurrentVelrolioTextBox);
             this.calibrationTabPage.Name = "calibrationTabPage";
             this.calibrationTabPage.Text = "Calibration";
             this.calibrationTabPage.UseVisualStyleBackColor = true;

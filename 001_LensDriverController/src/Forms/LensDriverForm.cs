@@ -62,6 +62,16 @@ namespace LensDriverController.Forms
             SaveSession();
         }
 
+        /// <summary>
+        /// Mono validates every control before it closes a form, disabled and hidden ones too:
+        /// each calibration field would be sent again and the password asked for. The fields are
+        /// validated as the focus leaves them; closing validates none.
+        /// </summary>
+        public override bool ValidateChildren()
+        {
+            return true;
+        }
+
         #endregion
 
         #region Form Actions
