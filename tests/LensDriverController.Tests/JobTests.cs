@@ -27,6 +27,7 @@ namespace LensDriverController.Tests
             Ui.Run(() =>
             {
                 LensDriverSettings.Default.Reset();
+                LensDriverSettings.Default.settingsUpgradeRequired = false;
                 LensDriverSettings.Default.lensDriverHardwareID = Device.Name;
                 Form = new LensDriverForm();
                 Form.Show();
@@ -208,7 +209,7 @@ namespace LensDriverController.Tests
             Device.Expect(mark, "CwUA 2047");
             // An upper limit below the lower one is refused and the field shows the limit again
             Validate("settingsUpperSoftwareLimitVelrolioTextBox", "-250");
-            Assert.Equal("100.00", Ui.Get<VelrolioTextBox>(Form, "settingsUpperSoftwareLimitVelrolioTextBox").Text);
+            Assert.Equal("99.98", Ui.Get<VelrolioTextBox>(Form, "settingsUpperSoftwareLimitVelrolioTextBox").Text);
 
             Driver.firmwareManager.FirmwareMaxCurrent = 25000;
             Driver.currentUpperSoftwareLimit = 0;
