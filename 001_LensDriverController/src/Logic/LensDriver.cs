@@ -345,7 +345,13 @@ namespace LensDriverController.Logic
         private byte[] Read(int count)
         {
             byte[] buffer = new byte[count];
-            for (int read = 0; read < count;) read += _port.Read(buffer, read, count - read);
+            for (int read = 0; read < count;)
+            {
+                int received = _port.Read(buffer, read, count - read);
+                // Nothing to read while the line is ready: the device has gone
+                if (received == 0) throw new IOException("Line closed");
+                read += received;
+            }
             return buffer;
         }
 
