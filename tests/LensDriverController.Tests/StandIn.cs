@@ -51,9 +51,9 @@ namespace LensDriverController.Tests
         }
 
         /// <summary>
-        /// Waits for a log line after the mark that starts with the given command text
+        /// Waits for a log line after the mark that is the given text or starts with it and a space
         /// </summary>
-        public void Expect(int mark, string line) => Ui.PumpUntil(() => Received(mark).Split('\n').Any(l => l.StartsWith(line)), "device log line " + line);
+        public void Expect(int mark, string line) => Ui.PumpUntil(() => Received(mark).Split('\n').Any(l => l == line || l.StartsWith(line + " ")), "device log line " + line);
 
         public void Dispose()
         {
