@@ -299,6 +299,22 @@ namespace LensDriverController.Tests
         });
 
         [Fact]
+        public void ConfigurationDialogDeletesJustTheSelectedRow() => Ui.Run(() =>
+        {
+            SelectMode("Current");
+            LensDriverSettings.Default.currentCalibrationList = new[] { 10, 20, 30 }.Select(analog => new DataPoint { analogInput = analog, dataValue = 1 }).ToList();
+            SensorControlConfigurationForm dialog = new SensorControlConfigurationForm();
+            dialog.Show();
+            DataGridView table = Ui.Get<DataGridView>(dialog, "sensorControlDataGridView");
+            table.ClearSelection();
+            table.Rows[1].Selected = true;
+            ((Button)dialog.Controls.Find("deleteRowButton", true)[0]).PerformClick();
+            Assert.Equal(new[] { "10.00", "30.00" }, table.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value));
+            ((Button)dialog.Controls.Find("saveButton", true)[0]).PerformClick();
+            dialog.Close();
+        });
+
+        [Fact]
         public void SessionComesBackAtTheNextLink() => Ui.Run(() =>
         {
             SelectMode("Current");

@@ -235,13 +235,11 @@ namespace LensDriverController.Forms
         private void deleteRowButton_Click(object sender, EventArgs e)
         {
             
-            foreach (DataGridViewCell cell in sensorControlDataGridView.SelectedCells)
+            // Each row once, found through the row itself: under Mono the cells of a removed row
+            // keep their old index, which by then names another row
+            foreach (DataGridViewRow row in sensorControlDataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningRow).Distinct().ToList())
             {
-                int row = cell.RowIndex;
-                if(row >= 0)
-                {
-                    sensorControlDataGridView.Rows.RemoveAt(row);
-                }
+                sensorControlDataGridView.Rows.Remove(row);
             }
         }
 
