@@ -106,6 +106,52 @@ namespace LensDriverController.Tests
         }));
 
         [Fact]
+        public void OptionsOkSavesTheSettings() => Ui.Run(() =>
+        {
+            LensDriverSettings settings = LensDriverSettings.Default;
+            double minTemperature = settings.minOperationTemperature, maxTemperature = settings.maxOperationTemperature;
+            int maxFrequency = settings.maxFrequency;
+            Options options = new Options();
+            options.Show();
+            foreach (string[] field in new[] { new[] { "hardwareIDTextBox", "Other Lens Driver" }, new[] { "minTemperatureTextBox", "5" }, new[] { "maxTemperatureTextBox", "55.5" }, new[] { "maxFrequencyTextBox", "123456" } })
+                Ui.Get<TextBox>(options, field[0]).Text = field[1];
+            Ui.Get<Button>(options, "okButton").PerformClick();
+            options.Close();
+            try
+            {
+                settings.Reload();
+                Assert.Equal("Other Lens Driver", settings.lensDriverHardwareID);
+                Assert.Equal(new[] { 5, 55.5 }, new[] { settings.minOperationTemperature, settings.maxOperationTemperature });
+                Assert.Equal(123456, settings.maxFrequency);
+            }
+            finally
+            {
+                settings.lensDriverHardwareID = Device.Name;
+                settings.minOperationTemperature = minTemperature;
+                settings.maxOperationTemperature = maxTemperature;
+                settings.maxFrequency = maxFrequency;
+            }
+        });
+
+        [Fact]
+        public void AnalogInputPanelShowsTheDeviceInput() => Ui.Run(() =>
+        {
+            Device.Analog = "321";
+            Ui.Call(Form, "showAnalogInputToolStripMenuItem_Click");
+            try
+            {
+                Assert.True(Ui.Get<Panel>(Form, "analogInputPanel").Visible);
+                Ui.PumpUntil(() => Ui.Get<Label>(Form, "analogInputLabel").Text == "Analog Input: 321", "the analog input shown");
+            }
+            finally
+            {
+                Ui.Call(Form, "showAnalogInputToolStripMenuItem_Click");
+                Device.Analog = "0";
+            }
+            Assert.False(Ui.Get<Panel>(Form, "analogInputPanel").Visible);
+        });
+
+        [Fact]
         public void TemperatureLimitsBringTheFocalPowerLimits() => Ui.Run(() =>
         {
             Driver.lowerFocalPowerLimit = Driver.upperFocalPowerLimit = 0;
