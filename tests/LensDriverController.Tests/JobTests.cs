@@ -334,10 +334,10 @@ namespace LensDriverController.Tests
             table.Rows.Clear();
             foreach (string[] row in new[] { new[] { "30", "3" }, new[] { "10", "1" }, new[] { "x", "" }, new[] { "20", "2" } })
             {
-                ((Button)dialog.Controls.Find("addRowButton", true)[0]).PerformClick();
+                Ui.Get<Button>(dialog, "addRowButton").PerformClick();
                 table.Rows[table.Rows.Count - 1].SetValues(row);
             }
-            ((Button)dialog.Controls.Find("saveButton", true)[0]).PerformClick();
+            Ui.Get<Button>(dialog, "saveButton").PerformClick();
             dialog.Close();
 
             Assert.Equal(new[] { 10.0, 20.0, 30.0 }, LensDriverSettings.Default.currentCalibrationList.Select(p => p.analogInput));
@@ -354,9 +354,9 @@ namespace LensDriverController.Tests
             DataGridView table = Ui.Get<DataGridView>(dialog, "sensorControlDataGridView");
             table.ClearSelection();
             table.Rows[1].Selected = true;
-            ((Button)dialog.Controls.Find("deleteRowButton", true)[0]).PerformClick();
+            Ui.Get<Button>(dialog, "deleteRowButton").PerformClick();
             Assert.Equal(new[] { "10.00", "30.00" }, table.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value));
-            ((Button)dialog.Controls.Find("saveButton", true)[0]).PerformClick();
+            Ui.Get<Button>(dialog, "saveButton").PerformClick();
             dialog.Close();
         });
 
