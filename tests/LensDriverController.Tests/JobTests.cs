@@ -332,13 +332,19 @@ namespace LensDriverController.Tests
             dialog.Show();
             DataGridView table = Ui.Get<DataGridView>(dialog, "sensorControlDataGridView");
             table.Rows.Clear();
-            foreach (string[] row in new[] { new[] { "30", "3" }, new[] { "10", "1" }, new[] { "x", "" }, new[] { "20", "2" } })
+            foreach (string[] row in new[] { new[] { "30", "3" }, new[] { "10", "1" }, new[] { "x", "" }, new[] { "20", "2" }, new[] { "10", "9" } })
             {
                 Ui.Get<Button>(dialog, "addRowButton").PerformClick();
                 table.Rows[table.Rows.Count - 1].SetValues(row);
             }
+            // A duplicate analog input is refused and the table stays unsaved
+            Assert.Equal(1, Ui.Dismiss(() => Ui.Get<Button>(dialog, "saveButton").PerformClick()));
+            Assert.True(Ui.Get<bool>(dialog, "tableUpdated"));
+            table.Rows[4].SetValues("", "");
             Ui.Get<Button>(dialog, "saveButton").PerformClick();
-            dialog.Close();
+            // An edited cell is asked about on closing; not saving it keeps the stored table
+            table.Rows[0].Cells[1].Value = "4";
+            Assert.Equal(1, Ui.Dismiss(dialog.Close));
 
             Assert.Equal(new[] { 10.0, 20.0, 30.0 }, LensDriverSettings.Default.currentCalibrationList.Select(p => p.analogInput));
             Assert.Equal(new[] { 1.0, 2.0, 3.0 }, Driver.sensorControlCalibration.Select(p => p.dataValue));

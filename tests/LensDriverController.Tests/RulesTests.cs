@@ -110,6 +110,7 @@ namespace LensDriverController.Tests
             current.ActiveFirmwarePartNumber = 140001;
             current.ActiveFirmwareBranch = "03";
             Assert.Equal("1.0.2 (140001-03-B)", current.GetFirmwareDescription());
+            Assert.Equal("0.0.0 (0--X)", new FirmwareManager().GetFirmwareDescription());
         }
 
         [Fact]
@@ -176,11 +177,11 @@ namespace LensDriverController.Tests
             Assert.Same(CommandTypes.Handshake, Find("Ready\r\n"));
             Assert.Same(CommandTypes.SetTemperatureLimits, Find("PTA\x01\x02"));
             Assert.Same(CommandTypes.GetTemperatureLegacyA, Find("TA\x01\x90\x00"));
-            // Set Current, the first entry without a reply identifier, matches whatever the
-            // entries before it don't: replies declared after it and short buffers
-            Assert.Same(CommandTypes.SetCurrent, Find("OD\x01\x02\x03\x04"));
-            Assert.Same(CommandTypes.SetCurrent, Find("E\x02"));
-            Assert.Same(CommandTypes.SetCurrent, Find("GH"));
+            // Entries without a reply identifier match nothing: replies declared after them are
+            // found, short buffers are not
+            Assert.Same(CommandTypes.GetSecondOrderDriftParameters, Find("OD\x01\x02\x03\x04"));
+            Assert.Same(CommandTypes.ErrorCommand, Find("E\x02"));
+            Assert.Null(Find("GH"));
         }
 
         [Fact]

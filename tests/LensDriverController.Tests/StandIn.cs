@@ -102,6 +102,21 @@ namespace LensDriverController.Tests
         }
 
         /// <summary>
+        /// Runs the body and closes each message box that it shows; gives how many it showed
+        /// </summary>
+        public static int Dismiss(Action body)
+        {
+            int shown = 0;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (o, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList()) { box.Close(); shown++; } };
+                timer.Start();
+                body();
+            }
+            return shown;
+        }
+
+        /// <summary>
         /// A private member of a window: a field's value, or the call of a handler
         /// </summary>
         public static T Get<T>(object owner, string field) => (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);

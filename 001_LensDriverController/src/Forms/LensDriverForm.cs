@@ -80,6 +80,7 @@ namespace LensDriverController.Forms
         {
             Options options = new Options();
             options.ShowDialog();
+            options.Dispose();
 
             // The temperature limits and the device friendly name are sent after the dialog
             // closes, whatever result the dialog returned. Settings are then reloaded.
@@ -1020,8 +1021,8 @@ namespace LensDriverController.Forms
                 return;
             }
 
-            // GetFirmwareDescription needs the firmware definition that a link has matched, so it
-            // is asked only while linked.
+            // The firmware and the temperature are those that the link has read, so they are
+            // shown only while linked.
             FirmwareManager firmware = _lensDriver.firmwareManager;
             statusLabel.Text = "Connected | Firmware " + firmware.GetFirmwareDescription() + " | " + _lensDriver.temperature.ToString("0.0") + " °C | " + firmware.GetHardwareErrorString();
         }

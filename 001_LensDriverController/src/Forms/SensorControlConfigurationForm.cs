@@ -173,7 +173,8 @@ namespace LensDriverController.Forms
                 _lensDriver.UpdateSensorControlConfiguration(sensorControlTable);
             }
 
-            tableUpdated = false;
+            // A failed save stored nothing, so the table stays unsaved
+            tableUpdated = !saveSuccess;
         }
 
         // Loads current lens driver sensor control configuration into GUI
@@ -255,8 +256,12 @@ namespace LensDriverController.Forms
 
         private void sensorControlDataGridView_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e)
         {
-            // Only adding or removing rows marks the table as changed; editing an existing cell in
-            // place does not.
+            // Adding or removing rows marks the table as changed, as does editing a cell
+            tableUpdated = true;
+        }
+
+        private void sensorControlDataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
             tableUpdated = true;
         }
 
@@ -441,6 +446,7 @@ namespace LensDriverController.Forms
             this.sensorControlDataGridView.TabIndex = 10;
             this.sensorControlDataGridView.RowsAdded += new DataGridViewRowsAddedEventHandler(this.sensorControlDataGridView_RowsAdded);
             this.sensorControlDataGridView.RowsRemoved += new DataGridViewRowsRemovedEventHandler(this.sensorControlDataGridView_RowsRemoved);
+            this.sensorControlDataGridView.CellValueChanged += new DataGridViewCellEventHandler(this.sensorControlDataGridView_CellValueChanged);
             // 
             // analogInputColumn
             // 

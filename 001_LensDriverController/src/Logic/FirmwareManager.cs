@@ -146,12 +146,12 @@ namespace LensDriverController.Logic
 
                     // Entries are tested in declaration order, and the first one whose response
                     // identifier matches the start of the buffer wins, so where a new entry is
-                    // placed matters. An entry with an empty response identifier matches any
+                    // placed matters. Entries with an empty response identifier are skipped: they would match any
                     // buffer. Math.Min keeps Substring from throwing when the buffer is shorter
                     // than the identifier; a truncated buffer then simply fails to match. First
                     // throws InvalidOperationException when nothing matches, and that case is
                     // turned into a null result.
-                    return CommandTypes.CommandTypeList.Where(c => c.ResponseCommandIdentifier == stringBuffer.Substring(0, Math.Min(stringBuffer.Length, c.ResponseCommandIdentifier.Length))).First();
+                    return CommandTypes.CommandTypeList.Where(c => c.ResponseCommandIdentifier != "" && c.ResponseCommandIdentifier == stringBuffer.Substring(0, Math.Min(stringBuffer.Length, c.ResponseCommandIdentifier.Length))).First();
                 }
                 catch (InvalidOperationException)
                 {
@@ -596,9 +596,9 @@ namespace LensDriverController.Logic
         /// <returns>String which describes firmware version</returns>
         public string GetFirmwareDescription()
         {
-            // GetBestSuitedFirmwareDefinition can return null, so this assumes the active firmware
-            // already has a matching definition.
-            if (GetBestSuitedFirmwareDefinition(false).FirmwareTags.Contains(FirmwareManager.FirmwareTags.legacyVersionInformation))
+            // GetBestSuitedFirmwareDefinition can return null: a firmware without a matching
+            // definition is described by what was read from it.
+            if (GetBestSuitedFirmwareDefinition(false)?.FirmwareTags.Contains(FirmwareManager.FirmwareTags.legacyVersionInformation) == true)
             {
                 return this.ActiveFirmwareVersion.GetPartialString() + " (133899-00-A)";
             }
