@@ -8,5 +8,5 @@ dotnet build stubs/LensDriverDevice -nologo -v q
 pid=$(stubs/lens-driver-device.sh --detach "$@")
 trap 'kill $pid' EXIT
 export LD_PRELOAD="$(stubs/lens-driver-device.sh --print-shim)"
-program=001_LensDriverController/bin/Debug/net48/LensDriverController.exe
+program=LensDriverController/bin/Debug/net48/LensDriverController.exe
 if [ -n "$DISPLAY" ]; then mono "$program"; else xvfb-run -a -s "-screen 0 1280x1024x24" mono "$program"; fi
