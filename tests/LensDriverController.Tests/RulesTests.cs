@@ -133,11 +133,11 @@ namespace LensDriverController.Tests
             Assert.Equal(56, firmware.EncodeDriftGain(0.567));
 
             firmware.ActiveFirmwareTypeDescriptor = FirmwareTypeDescriptors.A;
-            Assert.Equal(1000, firmware.DecodeDiopters(0.0));
-            Assert.Equal(0.0, firmware.EncodeDiopters(1000), 6);
+            Assert.Equal(1000, firmware.EncodeDiopters(0.0));
+            Assert.Equal(0.0, firmware.DecodeDiopters(1000), 6);
             firmware.ActiveFirmwareTypeDescriptor = FirmwareTypeDescriptors.B;
-            Assert.Equal(5.0, firmware.EncodeDiopters(1000), 6);
-            Assert.Equal(-399, firmware.DecodeDiopters(-1.999));
+            Assert.Equal(5.0, firmware.DecodeDiopters(1000), 6);
+            Assert.Equal(-399, firmware.EncodeDiopters(-1.999));
         }
 
         [Fact]

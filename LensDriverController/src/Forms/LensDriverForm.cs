@@ -279,7 +279,7 @@ namespace LensDriverController.Forms
                 double result = 0;
                 if (double.TryParse(focalPowerVelrolioTextBox.Text, out result))
                 {
-                    setFocalPower(_lensDriver.firmwareManager.DecodeDiopters(result));
+                    setFocalPower(_lensDriver.firmwareManager.EncodeDiopters(result));
                 }
                 else
                 {
@@ -992,7 +992,7 @@ namespace LensDriverController.Forms
             FirmwareManager firmware = _lensDriver.firmwareManager;
 
             SetTrackBar(channelAFocalPowerTrackBar, _lensDriver.lowerFocalPowerLimit, _lensDriver.upperFocalPowerLimit, _lensDriver.focalPower);
-            focalPowerVelrolioTextBox.Text = firmware.EncodeDiopters(_lensDriver.focalPower).ToString("0.00");
+            focalPowerVelrolioTextBox.Text = firmware.DecodeDiopters(_lensDriver.focalPower).ToString("0.00");
 
             SetTrackBar(channelACurrentTrackBar, _lensDriver.currentLowerSoftwareLimit, _lensDriver.currentUpperSoftwareLimit, _lensDriver.current);
             currentVelrolioTextBox.Text = firmware.DecodeCurrent(_lensDriver.current).ToString("0.00");

@@ -44,7 +44,7 @@ namespace LensDriverController.Forms
                 valueColumn.HeaderText = "Focal Power";
                 valueLabel.Text = "Focal Power: ";
                 valueVelrolioTextBox.Unit = "dpt";
-                valueVelrolioTextBox.Text = _lensDriver.firmwareManager.EncodeDiopters(_lensDriver.focalPower).ToString("0.00");
+                valueVelrolioTextBox.Text = _lensDriver.firmwareManager.DecodeDiopters(_lensDriver.focalPower).ToString("0.00");
                 _lensDriver.UpdateSensorControlConfiguration(Default.focalPowerCalibrationList);
                 noteLabel.Visible = false;
             } else if (_lensDriver.operationMode == LensDriver.OperationModes.Current)
@@ -77,7 +77,7 @@ namespace LensDriverController.Forms
                 AnalogInputVelrolioTextBox.Text = _lensDriver.analog.ToString("0.00");
             } else if (e.MessageType == EventType.FocalPowerUpdate && _lensDriver.operationMode == LensDriver.OperationModes.FocalPower)
             {
-                valueVelrolioTextBox.Text = _lensDriver.firmwareManager.EncodeDiopters(_lensDriver.focalPower).ToString("0.00");
+                valueVelrolioTextBox.Text = _lensDriver.firmwareManager.DecodeDiopters(_lensDriver.focalPower).ToString("0.00");
             } else if (e.MessageType == EventType.CurrentUpdate && _lensDriver.operationMode == LensDriver.OperationModes.Current)
             {
                 valueVelrolioTextBox.Text = _lensDriver.firmwareManager.DecodeCurrent(_lensDriver.current).ToString("0.00");

@@ -1012,7 +1012,7 @@ namespace LensDriverController.Logic
             return frequencyAsBinary / 1000.0;
         }
 
-        public double EncodeDiopters(int diopters)
+        public double DecodeDiopters(int diopters)
         {
             // Type A firmware carries focal power with an offset of 5, and other types carry it
             // without. For example, raw 1000 gives 0.0 on type A and 5.0 on other types; one step
@@ -1023,7 +1023,7 @@ namespace LensDriverController.Logic
                 return (diopters / 200.0);
         }
 
-        public int DecodeDiopters(double diopters)
+        public int EncodeDiopters(double diopters)
         {
             // Inverse of the conversion above, truncating toward zero. For example, 0.0 gives (0 +
             // 5) * 200 = 1000 on type A and 0 on other types.

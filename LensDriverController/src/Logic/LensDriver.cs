@@ -594,7 +594,7 @@ namespace LensDriverController.Logic
                 value = low.dataValue + (analog - low.analogInput) * (high.dataValue - low.dataValue) / (high.analogInput - low.analogInput);
             }
 
-            if (operationMode == OperationModes.FocalPower) SendSetFocalPowerCommand((short)firmwareManager.DecodeDiopters(value), true);
+            if (operationMode == OperationModes.FocalPower) SendSetFocalPowerCommand((short)firmwareManager.EncodeDiopters(value), true);
             else if (operationMode == OperationModes.Current) SendSetCurrentCommand((short)firmwareManager.EncodeCurrent(value), true, true);
         }
 
