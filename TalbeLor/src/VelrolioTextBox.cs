@@ -185,15 +185,15 @@ namespace TalbeLor
         /// </summary>
         private void UpdateLayout()
         {
-            int paddingTop = 8;
+            int padding = 8;
             int spaceBetween = 5;
             if (_showLabel == YesNoAnswer.No)
             {
-                textBox.Location = new Point(paddingTop, paddingTop);
-                textBox.Width = Width - 2 * paddingTop;
+                textBox.Location = new Point(padding, padding);
+                textBox.Width = Width - 2 * padding;
                 // Setting Height raises SizeChanged, which calls back here. The second pass
                 // computes the same height, so the calls stop.
-                Height = textBox.Height + 2 * paddingTop;
+                Height = textBox.Height + 2 * padding;
             }
             else
             {
@@ -203,10 +203,10 @@ namespace TalbeLor
                 int labelTextWidth = (int)g.MeasureString(labelTextBox.Text, labelTextBox.Font).Width;
                 g.Dispose();
                 labelTextBox.Width = labelTextWidth;
-                textBox.Location = new Point(paddingTop, paddingTop);
-                textBox.Width = Width - labelTextBox.Width - 2 * paddingTop - spaceBetween;
-                labelTextBox.Location = new Point(textBox.Width+paddingTop+spaceBetween, paddingTop);
-                Height = textBox.Height + 2 * paddingTop;
+                textBox.Location = new Point(padding, padding);
+                textBox.Width = Width - labelTextBox.Width - 2 * padding - spaceBetween;
+                labelTextBox.Location = new Point(textBox.Width+padding+spaceBetween, padding);
+                Height = textBox.Height + 2 * padding;
             }
 
         }

@@ -31,18 +31,18 @@ namespace LensDriverController.Dto
 			return this.major.ToString() + "." + this.minor.ToString() + "." + this.build.ToString();
 		}
 
-		public bool IsNewer( FirmwareVersion comparation, bool ignoreBuild = false, bool ignoreRevision = false)
+		public bool IsNewer( FirmwareVersion comparator, bool ignoreBuild = false, bool ignoreRevision = false)
 		{
-			if (comparation == null)
+			if (comparator == null)
 				return false;
 
-			if (major > comparation.major)
+			if (major > comparator.major)
 				return true;
-			else if (major == comparation.major && minor > comparation.minor)
+			else if (major == comparator.major && minor > comparator.minor)
 				return true;
-			else if (!ignoreBuild && major == comparation.major && minor == comparation.minor && build > comparation.build)
+			else if (!ignoreBuild && major == comparator.major && minor == comparator.minor && build > comparator.build)
 				return true;
-			else if (!ignoreRevision && major == comparation.major && minor == comparation.minor && (ignoreBuild || build == comparation.build) && revision > comparation.revision)
+			else if (!ignoreRevision && major == comparator.major && minor == comparator.minor && (ignoreBuild || build == comparator.build) && revision > comparator.revision)
 				return true;
 			else
 				return false;
@@ -178,12 +178,12 @@ namespace LensDriverController.Dto
 		/// <summary>
 		/// Ignored fields may differ freely; major and minor always have to match.
 		/// </summary>
-		public bool IsEqual( FirmwareVersion comparation, bool ignoreBuild = false, bool ignoreRevision = false)
+		public bool IsEqual( FirmwareVersion comparator, bool ignoreBuild = false, bool ignoreRevision = false)
 		{
-			if (comparation == null)
+			if (comparator == null)
 				return false;
 
-			if (major == comparation.major && minor == comparation.minor && (ignoreBuild || build == comparation.build) && (ignoreRevision || revision == comparation.revision))
+			if (major == comparator.major && minor == comparator.minor && (ignoreBuild || build == comparator.build) && (ignoreRevision || revision == comparator.revision))
 				return true;
 			else
 				return false;
@@ -199,12 +199,12 @@ namespace LensDriverController.Dto
 			if (obj == null)
 				return 1;
 
-			FirmwareVersion comparation = obj as FirmwareVersion;
-			if (comparation != null)
+			FirmwareVersion comparator = obj as FirmwareVersion;
+			if (comparator != null)
 			{
-				if (IsEqual( comparation ))
+				if (IsEqual( comparator ))
 					return 0;
-				else if (IsNewer( comparation ))
+				else if (IsNewer( comparator ))
 					return 1;
 				else
 					return -1;

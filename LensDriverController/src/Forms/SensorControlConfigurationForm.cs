@@ -278,7 +278,7 @@ namespace LensDriverController.Forms
 
         private VelrolioTextBox valueVelrolioTextBox;
         private VelrolioTextBox AnalogInputVelrolioTextBox;
-        private Label label1;
+        private Label analogInputLabel;
         private Label valueLabel;
         private Button quitButton;
         private Button saveButton;
@@ -307,7 +307,7 @@ namespace LensDriverController.Forms
             DataGridViewCellStyle rowHeaderStyle = new DataGridViewCellStyle();
             this.valueVelrolioTextBox = new VelrolioTextBox();
             this.AnalogInputVelrolioTextBox = new VelrolioTextBox();
-            this.label1 = new Label();
+            this.analogInputLabel = new Label();
             this.valueLabel = new Label();
             this.quitButton = new Button();
             this.saveButton = new Button();
@@ -349,16 +349,16 @@ namespace LensDriverController.Forms
             this.AnalogInputVelrolioTextBox.TabIndex = 0;
             this.AnalogInputVelrolioTextBox.Unit = "";
             // 
-            // label1
+            // analogInputLabel
             // 
-            this.label1.Anchor = AnchorStyles.Left;
-            this.label1.AutoSize = true;
-            this.label1.Font = new Font("Microsoft Sans Serif", 9.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label1.Location = new Point(3, 11);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(85, 16);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "Analog Input:";
+            this.analogInputLabel.Anchor = AnchorStyles.Left;
+            this.analogInputLabel.AutoSize = true;
+            this.analogInputLabel.Font = new Font("Microsoft Sans Serif", 9.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.analogInputLabel.Location = new Point(3, 11);
+            this.analogInputLabel.Name = "analogInputLabel";
+            this.analogInputLabel.Size = new Size(85, 16);
+            this.analogInputLabel.TabIndex = 1;
+            this.analogInputLabel.Text = "Analog Input:";
             // 
             // valueLabel
             // 
@@ -516,7 +516,7 @@ namespace LensDriverController.Forms
             this.tableLayoutPanel1.Controls.Add(this.AnalogInputVelrolioTextBox, 1, 0);
             this.tableLayoutPanel1.Controls.Add(this.valueVelrolioTextBox, 1, 1);
             this.tableLayoutPanel1.Controls.Add(this.valueLabel, 0, 1);
-            this.tableLayoutPanel1.Controls.Add(this.label1, 0, 0);
+            this.tableLayoutPanel1.Controls.Add(this.analogInputLabel, 0, 0);
             this.tableLayoutPanel1.Location = new Point(17, 12);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
             this.tableLayoutPanel1.RowCount = 2;

@@ -318,9 +318,9 @@ namespace LensDriverController.Logic
             {
                 if (obj == null) return 1;
 
-                FirmwareDefinition otherTemperature = obj as FirmwareDefinition;
-                if (otherTemperature != null)
-                    return this.FirmwareVersion.CompareTo(otherTemperature.FirmwareVersion);
+                FirmwareDefinition otherDefinition = obj as FirmwareDefinition;
+                if (otherDefinition != null)
+                    return this.FirmwareVersion.CompareTo(otherDefinition.FirmwareVersion);
                 else
                     throw new ArgumentException("Object is not a Firmware Version");
             }
