@@ -381,13 +381,11 @@ namespace LensDriverController.Forms
                 e.Handled = true;
 
                 double result = 0;
-                int result2 = 0;
                 if (double.TryParse(currentVelrolioTextBox.Text, out result))
                 {
                     // The text is entered in display units and encoded to device units before
                     // clamping.
-                    result2 = (_lensDriver.firmwareManager.EncodeCurrent(result));
-                    setCurrent(result2); //clipping done here
+                    setCurrent(_lensDriver.firmwareManager.EncodeCurrent(result)); //clipping done here
                 }
                 else
                 {
@@ -606,12 +604,10 @@ namespace LensDriverController.Forms
                 e.Handled = true;
 
                 double result = 0;
-                int result2 = 0;
                 if (double.TryParse(lowerSignalLevelVelrolioTextBox.Text, out result))
                 {
-                    result2 = (_lensDriver.firmwareManager.EncodeCurrent(result));
                     // The clamp is applied in setLowerCurrentSwing after encoding.
-                    setLowerCurrentSwing(result2); // Clipping done here    
+                    setLowerCurrentSwing(_lensDriver.firmwareManager.EncodeCurrent(result)); // Clipping done here    
                 }
                 else
                 {
@@ -677,13 +673,11 @@ namespace LensDriverController.Forms
                 e.Handled = true;
 
                 double result = 0;
-                int result2 = 0;
                 if (double.TryParse(upperSignalLevelVelrolioTextBox.Text, out result))
                 {
-                    result2 = (_lensDriver.firmwareManager.EncodeCurrent(result));
                     // The clamp and the ordering against the lower level are both applied in
                     // setUpperCurrentSwing.
-                    setUpperCurrentSwing(result2);
+                    setUpperCurrentSwing(_lensDriver.firmwareManager.EncodeCurrent(result));
                 }
                 else
                 {

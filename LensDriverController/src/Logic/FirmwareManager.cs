@@ -624,13 +624,11 @@ namespace LensDriverController.Logic
         public bool IsFirmwareUnsupported()
         {
             // Matches on type, major and minor only, regardless of the compatibility mode.
-            bool status = this._unsupportedFirmwareTypes.Where
+            return this._unsupportedFirmwareTypes.Where
                                 (
                                          iterator => iterator.TypeDescriptor == this.ActiveFirmwareTypeDescriptor &&
                                          iterator.FirmwareVersion.IsEqual(this.ActiveFirmwareVersion, ignoreBuild: true, ignoreRevision: true)
                                 ).Any();
-
-            return status;
         }
         /// <summary>
         /// Check if the firmware version fits a firmware type
@@ -685,8 +683,7 @@ namespace LensDriverController.Logic
 
         public bool IsValueAvailable(LensValues lensValue)
         {
-            var temp = _lensValueStates.Where(iterator => iterator.LensValue == lensValue).First();
-            return temp.Available;
+            return _lensValueStates.Where(iterator => iterator.LensValue == lensValue).First().Available;
         }
 
         public bool IsLensTypeCompatible()
@@ -912,8 +909,6 @@ namespace LensDriverController.Logic
 
         public double DecodeCurrent(int current)
         {
-            double analogCurrent = 0;
-
             // Out-of-range raw values are clamped to the ±4095 full scale before scaling.
             if (current > 4095)
                 current = 4095;
@@ -923,9 +918,7 @@ namespace LensDriverController.Logic
             // Raw current spans -4095..4095 over the full range. FirmwareMaxCurrent is divided by
             // 100, so it is held in hundredths of the output unit. For example, with
             // FirmwareMaxCurrent 25000, raw 2047 gives 2047 / 4095 * 250 ≈ 124.97.
-            analogCurrent = ((double)current / 4095.0) * FirmwareMaxCurrent / 100.0;
-
-            return analogCurrent;
+            return (current / 4095.0) * FirmwareMaxCurrent / 100.0;
         }
 
         public int EncodeCurrent(double current)
