@@ -1,5 +1,5 @@
 #!/bin/bash
-# Starts the stand-in lens driver device (stubs/LensDriverDevice, DESIGN.md section 5) behind a pty
+# Starts the stand-in lens driver device (stubs/LensDriverDevice) behind a pty
 # at /dev/serial/by-id/usb-<name>-if00 (name = hardware ID, spaces as underscores), building the
 # device and the pty shim (stubs/build/ptyshim.so) first if needed.
 #

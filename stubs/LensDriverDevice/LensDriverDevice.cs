@@ -14,7 +14,7 @@ using static LensDriverController.Logic.FirmwareManager;
 namespace LensDriverDevice
 {
     /// <summary>
-    /// Stands in for the lens driver hardware (DESIGN.md sections 5 and 6): reads command frames on
+    /// Stands in for the lens driver hardware: reads command frames on
     /// stdin, answers on stdout, logs each command and its reply as one line on stderr. It keeps
     /// every value it is sent and answers reads from that state.
     /// Options: --type B --version 1.0.0.0 --lens AF000001 --status 0 --analog FILE
